@@ -22,7 +22,7 @@ public static class Program {
 			case "key": Engine.key = Enum.Parse<KeyCode>(rest); Engine.Frame(); break;
 			case "stick":
 				string[] stick = rest.Split(' ');
-				Engine.objects.Select(o => o.GetComponent<TouchController>()).First(t => t != null).axes[stick[0]] = Math.Clamp(float.Parse(stick[1]), -1, 1);
+				GameObject.Find("TouchController").GetComponent<TouchController>().axes[stick[0]] = Math.Clamp(float.Parse(stick[1]), -1, 1);
 				break;
 			case "frames": for (int i = int.Parse(rest); i > 0; i--) Engine.Frame(); break;
 			case "trigger": shark.BroadcastMessage("OnTriggerEnter", Nearest(rest).GetComponent<Collider>()); break;

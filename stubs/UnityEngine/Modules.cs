@@ -2,6 +2,7 @@
 // No rendering and no physics simulation: a rigidbody moves by its velocity, a collider is a sphere of radius 0.5.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 	public class Rigidbody : Component {
@@ -118,12 +119,7 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Component {
-		public static Camera main {
-			get {
-				GameObject[] cameras = GameObject.FindGameObjectsWithTag("MainCamera");
-				return cameras.Length == 0 ? null : cameras[0].GetComponent<Camera>();
-			}
-		}
+		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault();
 		// A plain perspective: a vertical field of view of 60 degrees over the whole screen.
 		public Vector3 WorldToScreenPoint(Vector3 position) {
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
