@@ -332,7 +332,7 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	public void quitNoButtonPress() {
-		Time.timeScale = 1;	
+		FadeOutScreen();
 		exitWin.SetActive(false);
 	}
 	

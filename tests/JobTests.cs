@@ -148,7 +148,7 @@ public class JobTests {
 	[Fact]
 	public void PauseMenu() {
 		Has(Play("load GamePlay 1", "click GamePause", "click GameResume"), "time scale 0", "PauseWin shown", "PauseWin hidden", "time scale 1");
-		Has(Play("key Escape", "click ShowExit", "click quitNoButtonPress"), "ExitWin shown", "ExitWin hidden");
+		Has(Play("key Escape", "click ShowExit", "click quitNoButtonPress"), "ExitWin shown", "TouchController shown\nControls shown\nShark plays Music\nExitWin hidden");
 		Has(Play("key Escape", "click Replay", "click GamePause", "click LoadMainMenu"), "level GamePlay 1 loaded", "level MainMenu loaded");
 		Has(Play("load GamePlay 1", "click GamePause", "click ShowExit", "click quitYesButtonPress"), "quit");
 		Has(Play("load GamePlay 1", "click GamePause", "click Exit"), "quit");
