@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 public class LoadingScript : MonoBehaviour {
-	public LoadingScript() {
-	}	
-
-	
 	// Use this for initialization
 	IEnumerator Start () {		
 		AdmobAd.Instance().DestroyBannerAd();

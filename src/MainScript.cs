@@ -10,9 +10,6 @@ public class MainScript : MonoBehaviour {
 	public string AppAD;
 	public string AppAudio;
 	
-	public MainScript() {
-	}
-	
 	// Use this for initialization
 	void Start () {
 		AdmobAd.Instance().LoadBannerAd(AdmobAd.BannerAdType.Standard, AdmobAd.AdLayout.BoRight);
