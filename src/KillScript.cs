@@ -43,7 +43,7 @@ public class KillScript : MonoBehaviour {
 	}
 
 	void Update() {
-		if(timeSlider.value <= 0.0f & globalInfo.gameState == globalInfo.enumGameState.Ingame & playerCtl.playerAnimation.animation.IsPlaying("PlayerWalk")) {
+		if(timeSlider.value <= 0.0f & globalInfo.gameState == globalInfo.enumGameState.Ingame & playerCtl.playerAnimation.IsPlaying("PlayerWalk")) {
 			StartCoroutine("Failed");
 		} else {
 			timeSlider.value -= Time.deltaTime / globalInfo.currTimes;

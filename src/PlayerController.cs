@@ -93,27 +93,27 @@ public class PlayerController : MonoBehaviour {
 		if (globalInfo.selLevelNo == 0) {
 			boatmanScorePos.transform.position = scorePos1.position;			
 
-			boatmanScorePos.gameObject.SetActive(true);
+			boatmanScorePos.SetActive(true);
 			boatmanScore.text = globalInfo.boatmanKills[globalInfo.selLevelNo] + " / 0";
 		} else if (globalInfo.selLevelNo == 1) {
 			boatmanScorePos.transform.position = scorePos1.position;
 
-			boatmanScorePos.gameObject.SetActive(true);
+			boatmanScorePos.SetActive(true);
 			boatmanScore.text = globalInfo.boatmanKills[globalInfo.selLevelNo] + " / 0";
 		} else if (globalInfo.selLevelNo == 2) {
 			boatmanScorePos.transform.position = scorePos1.position;
 
-			boatmanScorePos.gameObject.SetActive(true);
+			boatmanScorePos.SetActive(true);
 			boatmanScore.text = globalInfo.boatmanKills[globalInfo.selLevelNo] + " / 0";
 		} else if (globalInfo.selLevelNo == 3) {
 			boatmanScorePos.transform.position = scorePos1.position;
 			
-			boatmanScorePos.gameObject.SetActive(true);
+			boatmanScorePos.SetActive(true);
 			boatmanScore.text = globalInfo.boatmanKills[globalInfo.selLevelNo] + " / 0";
 		} else {
 			boatmanScorePos.transform.position = scorePos1.position;
 			
-			boatmanScorePos.gameObject.SetActive(true);
+			boatmanScorePos.SetActive(true);
 			boatmanScore.text = globalInfo.boatmanKills[globalInfo.selLevelNo] + " / 0";
 		}
 		
@@ -200,12 +200,12 @@ public class PlayerController : MonoBehaviour {
 				
 				if(direction >= 0.5f) {
 					float rscale = Vector3.Distance(objs[iCount].transform.position, transform.position);
-					if(DistanceSee > rscale && objs[iCount].gameObject != null) {
-						dir = (objs[iCount].transform.position - Camera.main.camera.transform.position).normalized;
-						direction = Vector3.Dot(dir, Camera.main.camera.transform.forward);
+					if(DistanceSee > rscale && objs[iCount] != null) {
+						dir = (objs[iCount].transform.position - Camera.main.transform.position).normalized;
+						direction = Vector3.Dot(dir, Camera.main.transform.forward);
 
 						if (direction > -0.5f) {
-							screenPos = Camera.main.camera.WorldToScreenPoint(objs[iCount].transform.position);
+							screenPos = Camera.main.WorldToScreenPoint(objs[iCount].transform.position);
 							GUI.DrawTexture(new Rect(screenPos.x - (enemyTargetSize.x / 2), Screen.height - screenPos.y - enemyTargetSize.y, enemyTargetSize.x, enemyTargetSize.y), TargetTexture);
 						}
 					}

@@ -24,7 +24,6 @@ namespace UnityEngine {
 			transform = AddComponent<Transform>();
 			Engine.objects.Add(this);
 		}
-		public GameObject gameObject => this;
 		public Renderer renderer => GetComponent<Renderer>();
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -59,8 +58,6 @@ namespace UnityEngine {
 		public string tag => gameObject.tag;
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Renderer renderer => GetComponent<Renderer>();
-		public Animation animation => GetComponent<Animation>();
-		public Camera camera => GetComponent<Camera>();
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
 	}
