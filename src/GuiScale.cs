@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class GuiScale : MonoBehaviour {
-	int idx, fsize;
+	int idx;
 	
 	// Use this for initialization
 	void Start () {
@@ -28,8 +28,7 @@ public class GuiScale : MonoBehaviour {
 			
 			text.pixelOffset = new Vector2(px, py);
 			
-			fsize = Mathf.FloorToInt(text.fontSize * x);
-			text.fontSize = fsize;
+			text.fontSize = Mathf.FloorToInt(text.fontSize * x);
 		}
 	}
 }

@@ -131,29 +131,29 @@ public class KillScript : MonoBehaviour {
 				deadSwimmans++;
 			}
 			
-			playerCtl.swimmanScore.text = globalInfo.swimmanKills[globalInfo.selLevelNo].ToString() + " / " + deadSwimmans.ToString();
+			playerCtl.swimmanScore.text = globalInfo.swimmanKills[globalInfo.selLevelNo] + " / " + deadSwimmans;
 		} else if (deadTag == "BoatMan" || deadTag == "BoatWoman") {
 			if (deadBoatmans < globalInfo.boatmanKills[globalInfo.selLevelNo]) {
 				deadBoatmans++;
 			
-				playerCtl.boatmanScore.text = globalInfo.boatmanKills[globalInfo.selLevelNo].ToString() + " / " + deadBoatmans.ToString();
+				playerCtl.boatmanScore.text = globalInfo.boatmanKills[globalInfo.selLevelNo] + " / " + deadBoatmans;
 			}
 		} else if (deadTag == "YachtMan" || deadTag == "YachtWoman") {
 			if (deadYachtmans < globalInfo.yachtmanKills[globalInfo.selLevelNo]) {
 				deadYachtmans++;
 			
-				playerCtl.yachtmanScore.text = globalInfo.yachtmanKills[globalInfo.selLevelNo].ToString() + " / " + deadYachtmans.ToString();
+				playerCtl.yachtmanScore.text = globalInfo.yachtmanKills[globalInfo.selLevelNo] + " / " + deadYachtmans;
 			}
 		} else if (deadTag == "BeachMan" || deadTag == "BeachWoman") {
 			if (deadBeachmans < globalInfo.beachmanKills[globalInfo.selLevelNo]) {
 				deadBeachmans++;
 			
-				playerCtl.beachmanScore.text = globalInfo.beachmanKills[globalInfo.selLevelNo].ToString() + " / " + deadBeachmans.ToString();
+				playerCtl.beachmanScore.text = globalInfo.beachmanKills[globalInfo.selLevelNo] + " / " + deadBeachmans;
 			}
 		} else if (deadHousemans < globalInfo.housemanKills[globalInfo.selLevelNo]) {
 			deadHousemans++;
 			
-			playerCtl.housemanScore.text = globalInfo.housemanKills[globalInfo.selLevelNo].ToString() + " / " + deadHousemans.ToString();
+			playerCtl.housemanScore.text = globalInfo.housemanKills[globalInfo.selLevelNo] + " / " + deadHousemans;
 		}
 	}
 	
