@@ -112,9 +112,9 @@ public class KillScript : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator BreakDeck(GameObject coll) {
+	IEnumerator BreakDeck(GameObject deck) {
 		yield return new WaitForSeconds(0.4f);
-		coll.SetActive(false);
+		deck.SetActive(false);
 	}
 	
 	void FadeInScreen() {

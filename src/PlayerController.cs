@@ -164,10 +164,10 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	void Update() {
-		Vector3 posLeft = transform.position;
-		Vector3 dirLeft = transform.TransformDirection(Vector3.right);
+		Vector3 posRight = transform.position;
+		Vector3 dirRight = transform.TransformDirection(Vector3.right);
 		
-		if(Physics.Raycast(posLeft, dirLeft, out hit,  2f) && hit.collider.tag == "Block_R") {
+		if(Physics.Raycast(posRight, dirRight, out hit,  2f) && hit.collider.tag == "Block_R") {
 			transform.Translate(-Vector3.forward * 3.0f * Time.deltaTime);
 		} else {
 			if(globalInfo.gameState == globalInfo.enumGameState.LevelEnd) 
@@ -199,8 +199,8 @@ public class PlayerController : MonoBehaviour {
 				float direction = Vector3.Dot(dir, transform.forward);
 				
 				if(direction >= 0.5f) {
-					float rscale = Vector3.Distance(objs[iCount].transform.position, transform.position);
-					if(DistanceSee > rscale && objs[iCount] != null) {
+					float distance = Vector3.Distance(objs[iCount].transform.position, transform.position);
+					if(DistanceSee > distance && objs[iCount] != null) {
 						dir = (objs[iCount].transform.position - Camera.main.transform.position).normalized;
 						direction = Vector3.Dot(dir, Camera.main.transform.forward);
 
