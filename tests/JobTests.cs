@@ -1,4 +1,4 @@
-// A test a job of DESIGN.md, played through the example's scenes and commands, then the rules they rest on.
+// Each job played through the example's scenes and commands, then the rules the jobs rest on.
 using System;
 using System.IO;
 using System.Linq;

@@ -158,7 +158,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Active<MonoBehaviour>()) if (b.started) Send(b, message);
 		}
 
-		// One frame, as "The frame loop" in DESIGN.md; a level asked for in it is loaded at its end.
+		// One frame: Starts, a physics step, Update, coroutines and Invokes, OnGUI; a level asked for is loaded at its end.
 		public static void Frame() {
 			Routine[] waiting = routines.ToArray();
 			foreach (MonoBehaviour b in Active<MonoBehaviour>()) {
