@@ -164,10 +164,10 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	void Update() {
-		Vector3 posRight = transform.position;
+		Vector3 rayOrigin = transform.position;
 		Vector3 dirRight = transform.TransformDirection(Vector3.right);
 		
-		if(Physics.Raycast(posRight, dirRight, out hit,  2f) && hit.collider.tag == "Block_R") {
+		if(Physics.Raycast(rayOrigin, dirRight, out hit,  2f) && hit.collider.tag == "Block_R") {
 			transform.Translate(-Vector3.forward * 3.0f * Time.deltaTime);
 		} else {
 			if(globalInfo.gameState == globalInfo.enumGameState.LevelEnd) 
